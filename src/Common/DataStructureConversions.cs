@@ -1,0 +1,46 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace MessageManagerDataSource.Common
+{
+    /// <summary>
+    /// Copies a marshalable T to and from raw bytes using its unmanaged layout.
+    /// </summary>
+    public static class DataStructureConversions<T> where T : new()
+    {
+        public static int SizeOf()
+        {
+            return Marshal.SizeOf(typeof(T));
+        }
+
+        public static byte[] ToBytes(T s)
+        {
+            int size = Marshal.SizeOf(typeof(T));
+
+            byte[] buf = new byte[size];
+            IntPtr ptr = Marshal.AllocHGlobal(size);
+
+            // fDeleteOld is true on a freshly allocated, uninitialized block, which the runtime
+            // tries to release as if it held an existing structure.
+            Marshal.StructureToPtr(s, ptr, true);
+            Marshal.Copy(ptr, buf, 0, size);
+            Marshal.FreeHGlobal(ptr);
+
+            return buf;
+        }
+
+        public static T ToStructure(byte[] data)
+        {
+            int size = Marshal.SizeOf(typeof(T));
+            IntPtr buffer = Marshal.AllocHGlobal(size);
+
+            // Copy over the structure
+            Marshal.Copy(data, 0, buffer, size);
+            T o = (T)Marshal.PtrToStructure(buffer, typeof(T));
+            Marshal.FreeHGlobal(buffer);
+
+            return o;
+        }
+    }
+}

@@ -1,0 +1,144 @@
+/*
+ * Saves and loads objects of type T as JSON, XML or binary files, and converts between JSON
+ * strings and objects. Each method opens and closes its own file, so calls share no state and can
+ * run in any order, but a file must be read back with the same format that wrote it.
+ */
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using Newtonsoft.Json;
+
+namespace MessageManagerDataSource.Common
+{
+    public static class Serializer<T>
+    {
+
+        /// <summary>
+        /// File.CreateText creates or overwrites the file, and Json.NET writes it with default
+        /// settings.
+        /// </summary>
+        public static void SerializeAsJson(string targetFilename, T sourceObject)
+        {
+            JsonSerializer serializer = new JsonSerializer();
+            TextWriter writer = File.CreateText(targetFilename);
+            serializer.Serialize(writer, sourceObject);
+            writer.Close();
+        }
+
+        /// <summary>
+        /// Only sourceObject's runtime type is used, to choose the target type, so it must not be
+        /// null; the result must be castable to T or an InvalidCastException is thrown.
+        /// </summary>
+        public static object ToObjectFromJson(string source, object sourceObject)
+        {
+            Type Type = sourceObject.GetType();
+            return ((T)JsonConvert.DeserializeObject(source, Type));
+
+        }
+
+        public static string ToJsonFromObject(object sourceObject)
+        {
+            return JsonConvert.SerializeObject(sourceObject);
+        }
+
+        /// <summary>
+        /// Reads the whole file into a string, then deserializes it as T.
+        /// </summary>
+        public static T DeSerializeAsJson(string sourceFilename)
+        {
+            T objectToSerialize;
+            System.Type Type = typeof (T);
+            JsonSerializer serializer = new JsonSerializer();
+
+            string source = File.ReadAllText(sourceFilename);
+            objectToSerialize = (T) JsonConvert.DeserializeObject(source, Type);
+
+            return objectToSerialize;
+        }
+
+        /// <summary>
+        /// The serializer is built from the object's runtime type, so a subclass instance writes
+        /// its own members and root element; the object must not be null.
+        /// </summary>
+        public static void SerializeObjectAsXml(string filename, T objectToSerialize)
+        {
+            Stream stream = null;
+            try
+            {
+                stream = File.Open(filename, FileMode.Create);
+                XmlSerializer bFormatter = new XmlSerializer(objectToSerialize.GetType());
+                bFormatter.Serialize(stream, objectToSerialize);
+            }
+            finally
+            {
+                if (stream != null) stream.Close();
+            }
+        }
+
+        /// <summary>
+        /// FileMode.Open throws if the file is absent; the finally block closes the stream even
+        /// when deserializing fails.
+        /// </summary>
+        public static T DeSerializeObjectAsXml(string filename)
+        {
+            T objectToSerialize;
+            System.Type Type = typeof(T);
+            Stream stream = null;
+            try
+            {
+                stream = File.Open(filename, FileMode.Open);
+                XmlSerializer bFormatter = new XmlSerializer(Type);
+                objectToSerialize = (T)bFormatter.Deserialize(stream);
+             }
+            finally
+            {
+                if (stream != null) stream.Close();
+            }
+
+            return objectToSerialize;
+        }
+
+
+        /// <summary>
+        /// BinaryFormatter needs every type in the object graph marked [Serializable];
+        /// FileMode.Create truncates any existing file.
+        /// </summary>
+        public static void SerializeObject(string filename, T objectToSerialize)
+        {
+            Stream stream = null;
+            try
+            {
+                stream = File.Open(filename, FileMode.Create);
+                BinaryFormatter bFormatter = new BinaryFormatter();
+                bFormatter.Serialize(stream, objectToSerialize);
+            }
+            finally
+            {
+                if (stream!=null) stream.Close();
+            }
+        }
+
+        public static T DeSerializeObject(string filename)
+        {
+            T objectToSerialize;
+            Stream stream = null;
+            try
+            {
+
+             stream = File.Open(filename, FileMode.Open);
+             BinaryFormatter bFormatter = new BinaryFormatter();
+             objectToSerialize = (T)bFormatter.Deserialize(stream);
+             stream.Close();
+                 
+            }
+            finally
+            {
+                if (stream != null) stream.Close();
+            }
+             
+             return objectToSerialize;
+         }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace MessageManagerDataSource
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class SystemMonitorService
+    {
+    }
+}
