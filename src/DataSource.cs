@@ -1,4 +1,3 @@
-using DM.Library;
 using DM.Library.Domain;
 using System;
 using System.IO;

@@ -1,10 +1,7 @@
 using System.Collections.Concurrent;
 
 using MessageManagerDataSource.Common.Interfaces;
-using MessageManagerDataSource.Common.Interfaces.Logger;
 using MessageManagerDataSource.Common.Domain;
-using MessageManagerDataSource.Common.Utilities;
-using MessageManagerDataSource.Common.Logger;
 using MessageManagerDataSource.Common.Collections.Threaded;
 using BitFactory.Logging;
 

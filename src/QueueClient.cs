@@ -1,4 +1,4 @@
-using RENRITIA.Library.Domain.Interfaces;
+using DM.Library.Domain.Interfaces;
 using Newtonsoft.Json;
 
 using System.Diagnostics;

@@ -2,7 +2,6 @@
  * Holds one alternate order's number, gauge, trim width and two quality fields as a plain settable
  * record with no behavior.
  */
-using DM.Library;
 using BitFactory.Logging;
 using MessageManagerDataSource.Common.Domain;
 

@@ -1,7 +1,6 @@
 /*
  * Defines one clad layer by its alloy, as-scalped clad value and decimal layer sequence.
  */
-using DM.Library;
 
 namespace MessageManagerDataSource.Common.Domain
 {

@@ -3,7 +3,6 @@
  * thickness, alloy, quality code, material id and the OriginalPDI text.
  */
 using System;
-using DM.Library;
 
 namespace MessageManagerDataSource.Common.Domain
 {

@@ -2,7 +2,6 @@
  * Holds one CSI header row: a Decimal key plus the customer, alloy and quality code it covers.
  */
 using System;
-using DM.Library;
 
 namespace MessageManagerDataSource.Common.Domain
 {

@@ -4,7 +4,6 @@
  */
 using MessageManagerDataSource.Common.Collections.Threaded;
 using System;
-using DM.Library;
 
 namespace MessageManagerDataSource.Common.Domain
 {
