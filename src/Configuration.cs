@@ -141,9 +141,7 @@ namespace MessageManagerDataSource
                 if (_ShadowMode != null)
                     return (bool)_ShadowMode;
 
-                // The key read is "_ShadowMode", with a leading underscore, so a "ShadowMode"
-                // setting is not picked up.
-                _ShadowMode = ReadValue("_ShadowMode", false);
+                _ShadowMode = ReadValue("ShadowMode", false);
                 return (bool)_ShadowMode;
             }
         }

@@ -131,6 +131,8 @@ namespace MessageManagerDataSource
                     else
                     {
                         _host.CreateMessage(ctx.ReceivedFrom, messageType, ctx.MessageBody);
+                        if (ScriptRoutines.ContainsKey(messageType))
+                            ThreadPool.QueueUserWorkItem(ThreadProc, new ScriptThreadState { Script = ScriptRoutines[messageType], ScriptContextState = ctx });
                     }
                 }
                 // The counter counts loop passes, not milliseconds: 100 * 60 = 6000 passes of at
@@ -195,9 +197,9 @@ namespace MessageManagerDataSource
         /// </summary>
         private static void SaveMessageTo(MessageStateEnum messageStateEnum, ScriptContext ctx, string scriptName, bool saveAsJson = true)
         {
-            // The timestamp has one-second resolution and no unique part, so two saves in the same
-            // second to the same folder and name overwrite each other.
-            var strDate = DateTime.Now.ToString("yyyy.dd.MM.H.mm.ss");
+            // Ticks and a unique id, as ManagerContext.SaveMessages names its files, so two saves in
+            // the same moment each keep their own file.
+            var strDate = string.Format("{0}_{1}", DateTime.Now.Ticks, Guid.NewGuid());
             Directory.CreateDirectory(DataSource.GetRootMessageFolder() + "." + messageStateEnum.ToString());
             string filename;
             if (string.IsNullOrEmpty(scriptName))
