@@ -394,7 +394,7 @@ namespace MessageManagerDataSource
                         while (ManagerContext.Count(cli.ManagerContextKey) > 0)
                         {
                             OutgoingMessage m = ManagerContext.Peek(cli.ManagerContextKey);
-                            ConfigLogger.Instance.LogDebug(LogCategory, string.Format("Send to Id={0} Label={1} To={2} Len={3}: [{4}]", m.Id, m.Label, cli.ManagerContextKey, m.JSonMessage.Length, ip));
+                            ConfigLogger.Instance.LogDebug(LogCategory, string.Format("Send to Id={0} Label={1} To={2} Len={3}: [{4}]", m.Id, m.Label, cli.ManagerContextKey, m.JSonMessage?.Length, ip));
                             if (Configuration.JsonMessageReceiver)
                             {
                                 if (!this.Send(cli, m))

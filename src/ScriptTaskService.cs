@@ -42,9 +42,9 @@ namespace MessageManagerDataSource
                 currentThreads.Add(item.Value);
             }
 
-            // The outer loop always returns after a single pass, so a task that misses its
-            // 10-second Join is logged and left running.
-            while (true)
+            // Passes repeat until every task's thread has ended; a task that misses its 10-second
+            // Join is logged and waited for again on the next pass.
+            while (currentThreads.Count > 0)
             {
                 for (int iterate = 0; iterate < currentThreads.Count; iterate++)
                 {
@@ -59,9 +59,8 @@ namespace MessageManagerDataSource
                     else
                         ConfigLogger.Instance.LogDebug(LogCategory, string.Format("Task {0} is timeout...still waiting for shutdown", currentThreads[iterate].Name));
                 }
-                ConfigLogger.Instance.LogDebug(LogCategory, "All tasks have shutdown.");
-                return;
             }
+            ConfigLogger.Instance.LogDebug(LogCategory, "All tasks have shutdown.");
         }
         public static void Start()
         {

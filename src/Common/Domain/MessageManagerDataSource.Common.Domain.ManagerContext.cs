@@ -224,9 +224,10 @@ namespace MessageManagerDataSource.Common.Domain {
         public void RecoverMessages(string parentFolder) {
             string queueFolder = parentFolder + String.Format(@".Outgoing\{0}\", Name);
             Directory.CreateDirectory(queueFolder);
-            // GetFiles gives no guaranteed order, so queue order after recovery can differ from
-            // save order.
+            // GetFiles gives no guaranteed order; the names start with the save ticks and the
+            // message id, so sorting them restores the order they were saved in.
             string[] files = Directory.GetFiles(queueFolder, "*.msg");
+            Array.Sort(files, StringComparer.Ordinal);
             foreach (string f in files) {
                 Outgoing.Enqueue(Serializer<OutgoingMessage>.DeSerializeObject(f));
                 // Delete failures are swallowed; a file left behind is loaded again on the next
