@@ -21,9 +21,7 @@ namespace MessageManagerDataSource.Common
             byte[] buf = new byte[size];
             IntPtr ptr = Marshal.AllocHGlobal(size);
 
-            // fDeleteOld is true on a freshly allocated, uninitialized block, which the runtime
-            // tries to release as if it held an existing structure.
-            Marshal.StructureToPtr(s, ptr, true);
+            Marshal.StructureToPtr(s, ptr, false);
             Marshal.Copy(ptr, buf, 0, size);
             Marshal.FreeHGlobal(ptr);
 

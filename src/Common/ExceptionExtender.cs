@@ -7,16 +7,15 @@ namespace MessageManagerDataSource.Common
     public static class ExceptionExtender
     {
         /// <summary>
-        /// Adds only the innermost exception's message; the outer messages are not recorded.
+        /// Adds the message of the exception and of each inner exception, outermost first.
         /// </summary>
         public static void ReadAllExceptions(List<string> exceptions, Exception ex)
         {
+            exceptions.Add(ex.Message);
             if (ex.InnerException != null)
             {
                 ExceptionExtender.ReadAllExceptions(exceptions, ex.InnerException);
             }
-            else
-                exceptions.Add(ex.Message);
         }
         public static string FormatAsString(this List<string> list)
         {

@@ -182,6 +182,7 @@ namespace ELBELIA.Common.DataAccessLayer
                 dataTable.LoadDataRow(values, true);
             }
             dataTable.EndLoadData();
+            results.Close();
             DataSet dataSet = new DataSet();
             dataSet.Tables.Add(dataTable);
             return dataSet;
