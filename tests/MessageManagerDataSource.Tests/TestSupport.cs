@@ -153,8 +153,8 @@ namespace MessageManagerDataSource.Tests
             var bin = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(Folder + "MessageDefinitions");
             foreach (var file in new[] { "ExampleHost.exe", "MessageManagerDataSource.dll", "BitFactory.Logging.dll", "DM.Library.dll", "Newtonsoft.Json.dll" })
-                File.Copy(bin + file, Folder + file, true);
-            File.Copy(bin + "TestPlugins.dll", Folder + "MessageDefinitions/TestPlugins.dll", true);
+                File.Copy(Path.Combine(bin, file), Folder + file, true);
+            File.Copy(Path.Combine(bin, "TestPlugins.dll"), Folder + "MessageDefinitions/TestPlugins.dll", true);
             File.WriteAllText(Folder + "MessageNodes.xml", nodes);
 
             var all = new Dictionary<string, string> {
