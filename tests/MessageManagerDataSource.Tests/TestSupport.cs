@@ -114,8 +114,8 @@ namespace MessageManagerDataSource.Tests
         {
             get
             {
-                var text = Encoding.ASCII.GetString(Bytes);
-                return text.Split('\0').Take(text.Split('\0').Length - 1).Where(m => !m.Contains("KEEPALIVE")).ToArray();
+                string[] parts = Encoding.ASCII.GetString(Bytes).Split('\0');
+                return parts.Take(parts.Length - 1).Where(m => !m.Contains("KEEPALIVE")).ToArray();
             }
         }
 

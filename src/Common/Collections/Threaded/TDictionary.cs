@@ -3,7 +3,6 @@
  * reader-writer lock, in the manner of TList. Keys, Values and enumeration return copies taken
  * under the read lock, so a loop over them survives an add or a remove from another thread.
  */
-using System;
 using System.Collections.Generic;
 using System.Threading;
 

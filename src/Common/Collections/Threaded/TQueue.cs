@@ -4,7 +4,6 @@
  * Enumeration copies the queue under the read lock and then yields from the copy, so a loop never
  * sees, and is never broken by, changes made while it runs.
  */
-using System;
 using System.Collections.Generic;
 using System.Threading;
 
