@@ -132,8 +132,8 @@ namespace MessageManagerDataSource.Tests
     }
 
     /// <summary>
-    /// The example host run as a process under Mono in a folder of its own, with its own settings,
-    /// the test plug-ins, and the nodes it is given.
+    /// The example host run as a process under Mono in a folder of its own under the test's bin
+    /// folder, with its own settings, the test plug-ins, and the nodes it is given.
     /// </summary>
     public class HostProcess : IDisposable
     {
@@ -149,8 +149,8 @@ namespace MessageManagerDataSource.Tests
         {
             IncomingPort = Interlocked.Add(ref _nextPort, 2);
             OutgoingPort = IncomingPort + 1;
-            Folder = folder ?? Path.Combine(Path.GetTempPath(), "mm-host-" + Guid.NewGuid().ToString("N")) + "/";
             var bin = AppDomain.CurrentDomain.BaseDirectory;
+            Folder = folder ?? Path.Combine(bin, "hosts", Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(Folder + "MessageDefinitions");
             foreach (var file in new[] { "ExampleHost.exe", "MessageManagerDataSource.dll", "BitFactory.Logging.dll", "DM.Library.dll", "Newtonsoft.Json.dll" })
                 File.Copy(Path.Combine(bin, file), Folder + file, true);
