@@ -1,6 +1,6 @@
 /*
  * Wraps a Queue<T> so that every call from any thread runs under one reader-writer lock, in the
- * manner of TList. Queries take the shared read lock and changes the exclusive write lock.
+ * manner of TList. Queries take the shared read lock and changes take the exclusive write lock.
  * Enumeration copies the queue under the read lock and then yields from the copy, so a loop never
  * sees, and is never broken by, changes made while it runs.
  */
