@@ -116,23 +116,34 @@ namespace MessageManagerDataSource
                     ScriptContext ctx = MessageList.Dequeue();
                     MessageCounter++;
                     
-                    // An empty result covers a null context, an empty body, a JSON parse failure
-                    // and an unmatched length alike.
-                    var messageType = DetermineScriptType(ctx);
-                    if (string.IsNullOrEmpty(messageType))
+                    // A failure in the host or in saving a message is only logged, so the loop
+                    // goes on with the next message.
+                    try
                     {
-                        ConfigLogger.Instance.LogError(LogCategory, "Unknown message: " + messageType);
-                        UnknownMessage++;
-                        // Undefined messages keep the raw body on disk rather than the JSON
-                        // context, and are still passed to the host under a fixed type name.
-                        SaveMessageTo(MessageStateEnum.Undefined, ctx, null, false);
-                        _host.CreateMessage(ctx.ReceivedFrom, "MessageManager_Undefined", ctx.MessageBody);
+                        // An empty result covers a null context, an empty body, a JSON parse failure
+                        // and an unmatched length alike.
+                        var messageType = DetermineScriptType(ctx);
+                        if (string.IsNullOrEmpty(messageType))
+                        {
+                            ConfigLogger.Instance.LogError(LogCategory, "Unknown message: " + messageType);
+                            UnknownMessage++;
+                            // A null context has no body to save or pass on.
+                            if (ctx == null) continue;
+                            // Undefined messages keep the raw body on disk rather than the JSON
+                            // context, and are still passed to the host under a fixed type name.
+                            SaveMessageTo(MessageStateEnum.Undefined, ctx, null, false);
+                            _host.CreateMessage(ctx.ReceivedFrom, "MessageManager_Undefined", ctx.MessageBody);
+                        }
+                        else
+                        {
+                            _host.CreateMessage(ctx.ReceivedFrom, messageType, ctx.MessageBody);
+                            if (ScriptRoutines.ContainsKey(messageType))
+                                ThreadPool.QueueUserWorkItem(ThreadProc, new ScriptThreadState { Script = ScriptRoutines[messageType], ScriptContextState = ctx });
+                        }
                     }
-                    else
+                    catch (Exception ex)
                     {
-                        _host.CreateMessage(ctx.ReceivedFrom, messageType, ctx.MessageBody);
-                        if (ScriptRoutines.ContainsKey(messageType))
-                            ThreadPool.QueueUserWorkItem(ThreadProc, new ScriptThreadState { Script = ScriptRoutines[messageType], ScriptContextState = ctx });
+                        ConfigLogger.Instance.LogCritical(LogCategory, ex);
                     }
                 }
                 // The counter counts loop passes, not milliseconds: 100 * 60 = 6000 passes of at

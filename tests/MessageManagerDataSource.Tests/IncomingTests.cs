@@ -35,6 +35,7 @@ namespace MessageManagerDataSource.Tests
         [Fact]
         public void MessageClientSendReachesTheHostUnderItsType()
         {
+            new MessageClient().Send("127.0.0.1", _port, "{\"messageType\":\"HostFails\"}");
             new MessageClient().Send("127.0.0.1", _port, "{\"messageType\":\"Hello\",\"n\":1}");
 
             Assert.Equal(new[] { "{\"messageType\":\"Hello\",\"n\":1}" }, _fixture.Host.Bodies("Hello"));
@@ -75,6 +76,7 @@ namespace MessageManagerDataSource.Tests
         public void UndefinedMessagesAreEachSavedRawAndPassedOn()
         {
             int before = Files("Undefined", 0).Length;
+            ScriptHandlerService.MessageList.Enqueue(null);
             new MessageClient().Send("127.0.0.1", _port, "{\"noType\":1}\u0004not json\u0004\u0004{\"messageType\":\"AfterUndefined\"}");
 
             Assert.Single(_fixture.Host.Bodies("AfterUndefined"));

@@ -28,13 +28,14 @@ namespace MessageManagerDataSource.Tests
         }
     }
 
-    /// <summary>A host that keeps every message the data source gives it.</summary>
+    /// <summary>A host that keeps every message the data source gives it, and fails on the type HostFails.</summary>
     public class RecordingHost : IScriptingManagerHost
     {
         private readonly List<string[]> _messages = new List<string[]>();
 
         public void CreateMessage(string receivedFrom, string messageType, string body)
         {
+            if (messageType == "HostFails") throw new InvalidOperationException("the host failed");
             lock (_messages) _messages.Add(new[] { receivedFrom, messageType, body });
         }
 
