@@ -406,7 +406,7 @@ namespace MessageManagerDataSource
             {
                 var assembly = Assembly.LoadFile(file);
 
-                IEnumerable<Type> types = assembly.GetTypes().Where(type => typeof(IMessageScript).IsAssignableFrom(type));
+                IEnumerable<Type> types = assembly.GetTypes().Where(type => typeof(IMessageScript).IsAssignableFrom(type) && type.IsClass && !type.IsAbstract);
                 foreach (Type type in types)
                 {
                     // Each matching type needs a public parameterless constructor; any load or

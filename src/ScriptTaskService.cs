@@ -107,10 +107,7 @@ namespace MessageManagerDataSource
             }
             // Adds the plugin folder to the probing path so plugin dependencies can be found,
             // keeping any existing entries.
-            if (string.IsNullOrEmpty(AppDomain.CurrentDomain.SetupInformation.PrivateBinPath))
-                AppDomain.CurrentDomain.SetupInformation.PrivateBinPath = rootpath;
-            else
-                AppDomain.CurrentDomain.SetupInformation.PrivateBinPath += ";" + rootpath;
+            AppDomain.CurrentDomain.AppendPrivatePath(rootpath);
 
             // Read in the plugin assemblies
             if (!Directory.Exists(rootpath)) Directory.CreateDirectory(rootpath);
@@ -120,7 +117,7 @@ namespace MessageManagerDataSource
             {
                 var assembly = Assembly.LoadFile(file);
                 
-                IEnumerable<Type> types = assembly.GetTypes().Where(type => typeof(ITask).IsAssignableFrom(type));
+                IEnumerable<Type> types = assembly.GetTypes().Where(type => typeof(ITask).IsAssignableFrom(type) && type.IsClass && !type.IsAbstract);
                 foreach (Type type in types)
                 {
                     // A setting of exactly "disable" under the task's Name turns the task off; any

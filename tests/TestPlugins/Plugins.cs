@@ -6,14 +6,14 @@ using System.Threading;
 using BitFactory.Logging;
 using MessageManagerDataSource.Common.Domain;
 using MessageManagerDataSource.Common.Interfaces;
+using TestPluginDependency;
 
 namespace TestPlugins
 {
     /// <summary>
-    /// The members the test scripts share; it is no IMessageScript itself, as the loader would try
-    /// to create it.
+    /// The members the test scripts share: an abstract IMessageScript, which the loader passes over.
     /// </summary>
-    public abstract class TestScript
+    public abstract class TestScript : IMessageScript
     {
         public abstract string Name { get; }
         public virtual long MessageLength { get { return 0; } }
@@ -73,11 +73,14 @@ namespace TestPlugins
         }
     }
 
+    /// <summary>A task interface of the plug-in's own, which the loader passes over.</summary>
+    public interface IRecordingTask : ITask { }
+
     /// <summary>
     /// A task that writes what happens to it to &lt;RootFolder&gt;task-&lt;Name&gt;.log, and whose thread
     /// runs on for StopDelay milliseconds after ServiceRunning is set.
     /// </summary>
-    public class RecorderTask : ITask
+    public class RecorderTask : IRecordingTask
     {
         private string _log;
         public EventWaitHandle ServiceRunning { get; set; }
@@ -94,7 +97,7 @@ namespace TestPlugins
 
         public void Execute()
         {
-            File.AppendAllText(_log, "Execute\n");
+            TaskLog.Append(_log, "Execute\n");
             ServiceRunning.WaitOne();
             Thread.Sleep(StopDelay);
             File.AppendAllText(_log, "Ended\n");
