@@ -4,8 +4,12 @@
  * run in any order, but a file must be read back with the same format that wrote it.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Xml.Serialization;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Newtonsoft.Json;
 
@@ -119,6 +123,10 @@ namespace MessageManagerDataSource.Common
             }
         }
 
+        /// <summary>
+        /// Only T and the types that its fields declare, at any depth, are created from the file;
+        /// any other type in it throws SerializationException.
+        /// </summary>
         public static T DeSerializeObject(string filename)
         {
             T objectToSerialize;
@@ -128,6 +136,7 @@ namespace MessageManagerDataSource.Common
 
              stream = File.Open(filename, FileMode.Open);
              BinaryFormatter bFormatter = new BinaryFormatter();
+             bFormatter.Binder = new TypeBinder();
              objectToSerialize = (T)bFormatter.Deserialize(stream);
              stream.Close();
                  
@@ -140,5 +149,36 @@ namespace MessageManagerDataSource.Common
              return objectToSerialize;
          }
 
+        /// <summary>
+        /// Binds the type names in a binary file to T and the types that its serialized fields
+        /// declare; any other name is refused rather than loaded.
+        /// </summary>
+        private sealed class TypeBinder : SerializationBinder
+        {
+            private readonly HashSet<Type> _allowed = new HashSet<Type>();
+
+            public TypeBinder()
+            {
+                Allow(typeof(T));
+            }
+
+            private void Allow(Type type)
+            {
+                if (!_allowed.Add(type)) return;
+                if (type.HasElementType) Allow(type.GetElementType());
+                foreach (Type argument in type.GetGenericArguments()) Allow(argument);
+                for (Type t = type; t != null; t = t.BaseType)
+                    foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!field.IsNotSerialized) Allow(field.FieldType);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = _allowed.FirstOrDefault(t => t.FullName == typeName && t.Assembly.FullName == assemblyName);
+                if (type == null)
+                    throw new SerializationException(string.Format("Type {0}, {1} is not expected in a {2} file.", typeName, assemblyName, typeof(T).Name));
+                return type;
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using MessageManagerDataSource.Common;
@@ -42,6 +43,8 @@ namespace MessageManagerDataSource.Tests
             Assert.Equal(3, Serializer<Sample>.DeSerializeObjectAsXml(file).Count);
             Serializer<Sample>.SerializeObject(file, sample);
             Assert.Equal("coil", Serializer<Sample>.DeSerializeObject(file).Name);
+            Serializer<List<string>>.SerializeObject(file, new List<string> { "other" });
+            Assert.Throws<SerializationException>(() => Serializer<Sample>.DeSerializeObject(file));
 
             string json = Serializer<Sample>.ToJsonFromObject(sample);
             var back = (Sample)Serializer<Sample>.ToObjectFromJson(json, new Sample());
