@@ -82,6 +82,9 @@ namespace MessageManagerDataSource.Tests
             DataTable stored = SqlCommandFactory.GetDataSetStoredCommand(_db, "mm_list", P("minId", 2)).Tables[0];
             Assert.Equal("two", stored.Rows.Cast<DataRow>().Single()["Name"]);
             Assert.Equal(DBNull.Value, stored.Rows[0]["Amount"]);
+
+            Assert.Throws<DuplicateNameException>(() => SqlCommandFactory.GetDataSetCommand(_db, "SELECT Id, Name AS Id FROM mm_entity"));
+            Assert.Equal(2L, Convert.ToInt64(SqlCommandFactory.ExecuteScalerCommand(_db, "SELECT COUNT(*) FROM mm_entity")));
         }
 
         [Fact]

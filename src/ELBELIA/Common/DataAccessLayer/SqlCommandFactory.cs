@@ -160,29 +160,37 @@ namespace ELBELIA.Common.DataAccessLayer
             DataSet data = new DataSet();
             DbDataReader results = cmd.ExecuteReader();
             DataTable dataTable = new DataTable();
-            int schemaRowCount = results.FieldCount;
-            for (int i = 0; i < schemaRowCount; i++)
+            // The reader is closed even when loading throws, so the connection can run the next
+            // command.
+            try
             {
-                // Column names and CLR types are taken from the reader, so a duplicate column name
-                // in the query makes Columns.Add throw.
-                dataTable.Columns.Add(results.GetName(i), results.GetFieldType(i));
-            }
+                int schemaRowCount = results.FieldCount;
+                for (int i = 0; i < schemaRowCount; i++)
+                {
+                    // Column names and CLR types are taken from the reader, so a duplicate column name
+                    // in the query makes Columns.Add throw.
+                    dataTable.Columns.Add(results.GetName(i), results.GetFieldType(i));
+                }
 
-            // BeginLoadData suspends notifications and constraint checks while rows load;
-            // EndLoadData turns them back on.
-            dataTable.BeginLoadData();
-            // One buffer is reused for every row; LoadDataRow copies the values, so later reads do
-            // not overwrite earlier rows.
-            object[] values = new object[schemaRowCount];
-            while (results.Read())
-            {
-                results.GetValues(values);
-                // Passing true accepts the changes, so the loaded rows start out Unchanged rather
-                // than Added.
-                dataTable.LoadDataRow(values, true);
+                // BeginLoadData suspends notifications and constraint checks while rows load;
+                // EndLoadData turns them back on.
+                dataTable.BeginLoadData();
+                // One buffer is reused for every row; LoadDataRow copies the values, so later reads do
+                // not overwrite earlier rows.
+                object[] values = new object[schemaRowCount];
+                while (results.Read())
+                {
+                    results.GetValues(values);
+                    // Passing true accepts the changes, so the loaded rows start out Unchanged rather
+                    // than Added.
+                    dataTable.LoadDataRow(values, true);
+                }
+                dataTable.EndLoadData();
             }
-            dataTable.EndLoadData();
-            results.Close();
+            finally
+            {
+                results.Close();
+            }
             DataSet dataSet = new DataSet();
             dataSet.Tables.Add(dataTable);
             return dataSet;
@@ -491,56 +499,61 @@ namespace ELBELIA.Common.DataAccessLayer
             PropertyInfo[] properties = results.GetType().GetProperties();
             DbDataReader rdr = cmd.ExecuteReader();
 
-            var columnOrdinals = new Dictionary<string, int>();
-            for (int i = 0; i < rdr.FieldCount; i++)
-            {
-                // A result set with two columns whose names differ only by case makes Add throw.
-                columnOrdinals.Add(rdr.GetName(i).ToLower(), i);
-            }
-
-            var columnsAndKeys = new Dictionary<int, PropertyInfo>();
-            foreach (var prop in properties)
-            {
-                if (columnOrdinals.ContainsKey(prop.Name.ToLower()))
-                {
-                    columnsAndKeys.Add(columnOrdinals[prop.Name.ToLower()], prop);
-                }
-            }
-
             List<T> records = new List<T> { };
 
-            while (rdr.Read())
+            // The reader is closed even when mapping throws, such as from SetValue in strict mode,
+            // so the connection can run the next command.
+            try
             {
-                results = new T();
-                foreach (var colAndKey in columnsAndKeys)
+                var columnOrdinals = new Dictionary<string, int>();
+                for (int i = 0; i < rdr.FieldCount; i++)
                 {
-                    // A DBNull column leaves the property at the value the constructor gave it.
-                    if (rdr.IsDBNull(colAndKey.Key))
+                    // A result set with two columns whose names differ only by case makes Add throw.
+                    columnOrdinals.Add(rdr.GetName(i).ToLower(), i);
+                }
+
+                var columnsAndKeys = new Dictionary<int, PropertyInfo>();
+                foreach (var prop in properties)
+                {
+                    if (columnOrdinals.ContainsKey(prop.Name.ToLower()))
                     {
+                        columnsAndKeys.Add(columnOrdinals[prop.Name.ToLower()], prop);
                     }
-                    else if (ignoreTypeMismatches)
+                }
+
+                while (rdr.Read())
+                {
+                    results = new T();
+                    foreach (var colAndKey in columnsAndKeys)
                     {
-                        try
+                        // A DBNull column leaves the property at the value the constructor gave it.
+                        if (rdr.IsDBNull(colAndKey.Key))
+                        {
+                        }
+                        else if (ignoreTypeMismatches)
+                        {
+                            try
+                            {
+                                colAndKey.Value.SetValue(results, rdr[colAndKey.Key], null);
+                            }
+                            catch (Exception ex)
+                            {
+                                Trace.WriteLine(string.Format("SetValue: {0} {1}", ex.Source, ex.Message));
+                            }
+                        }
+                        else
                         {
                             colAndKey.Value.SetValue(results, rdr[colAndKey.Key], null);
                         }
-                        catch (Exception ex)
-                        {
-                            Trace.WriteLine(string.Format("SetValue: {0} {1}", ex.Source, ex.Message));
-                        }
                     }
-                    else
-                    {
-                        colAndKey.Value.SetValue(results, rdr[colAndKey.Key], null);
-                    }
+
+                    records.Add(results);
                 }
-
-                records.Add(results);
             }
-
-            // The reader is closed only when no exception occurs; a throw from SetValue in strict
-            // mode leaves it open.
-            rdr.Close();
+            finally
+            {
+                rdr.Close();
+            }
 
             return records;
         }
