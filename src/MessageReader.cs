@@ -105,6 +105,8 @@ namespace MessageManagerDataSource
                 Thread thread = new Thread(HandleClientComm);
                 thread.Start(client2);
             }
+            // The port is released, so a later Start can listen on it again.
+            this.tcpListener.Stop();
         }
 
         private int GetBufferSize()

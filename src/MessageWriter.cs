@@ -89,6 +89,10 @@ namespace MessageManagerDataSource
         /// </summary>
         public void StartWriterThread()
         {
+            // Used to wake up this thread and signal that is should terminate; made before the
+            // thread starts, so a Stop right after this call sets the handle that Proc waits on.
+            ServerListening = new EventWaitHandle(false, EventResetMode.ManualReset, Guid.NewGuid().ToString());
+
             // Proc blocks until ServerListening is set, so it needs its own thread; Stop joins
             // this thread to wait for the unsent messages to be saved.
             WriterThread = new Thread(Proc);
@@ -121,9 +125,6 @@ namespace MessageManagerDataSource
         /// </summary>
         public void Proc()
         {
-            // Used to wake up this thread and signal that is should terminate
-            ServerListening = new EventWaitHandle(false, EventResetMode.ManualReset, Guid.NewGuid().ToString());
-
             // First, load the store & forward queues
             List<Node> StoreForwardNodes = Serializer<List<Node>>.DeSerializeObjectAsXml(DataSource.GetRootMessageFolder() + "MessageNodes.xml");
 
@@ -135,8 +136,6 @@ namespace MessageManagerDataSource
                 ManagerContext.CreateQueue(name, false, DataSource.GetRootMessageFolder());
             }
 
-            // Re-initialize for listening
-            ServerListening = new EventWaitHandle(false, EventResetMode.ManualReset, Guid.NewGuid().ToString());
             // The store-forward queues must exist before this call; otherwise an early client
             // would get a new empty queue instead of its saved one.
             ListenForClients();
@@ -268,6 +267,9 @@ namespace MessageManagerDataSource
                     cliThread.Start(ctx);
                 }
             }
+
+            // The port is released, so a later Start can listen on it again.
+            _tcpListener.Stop();
 
             // We will save any unset messages for next time...
 
@@ -445,6 +447,9 @@ namespace MessageManagerDataSource
                     return;
                 }
             }
+
+            // The shutdown signal ends the loop; the connection is closed with it.
+            cli.Client.Close();
         }
 
         /// <summary>

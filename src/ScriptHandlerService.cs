@@ -91,9 +91,6 @@ namespace MessageManagerDataSource
             int runEvery = 100;
 
             #region Initialize variables
-            // A manual-reset handle stays signalled once set, so every later WaitOne returns true
-            // and the loop exits for good.
-            ThreadRunning = new EventWaitHandle(false, EventResetMode.ManualReset, Guid.NewGuid().ToString());
             // Retry files left from an earlier run are queued before any new message is handled.
             ProcessRetryMessages();
 
@@ -378,6 +375,10 @@ namespace MessageManagerDataSource
 
             // Launch thread
             ConfigLogger.Instance.LogInfo(LogCategory, "Starting message plugin thread.");
+            // Made before the thread starts, so a Stop right after Start sets the handle that Proc
+            // waits on. A manual-reset handle stays signalled once set, so every later WaitOne
+            // returns true and the loop exits for good.
+            ThreadRunning = new EventWaitHandle(false, EventResetMode.ManualReset, Guid.NewGuid().ToString());
             CurrentThread = new Thread(Proc);
             CurrentThread.Start();
         }
