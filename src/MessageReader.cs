@@ -226,6 +226,7 @@ namespace MessageManagerDataSource
                         ConfigLogger.Instance.LogWarning(LogCategory,
                             string.Format("Received 0-BYTES connection from: {0}", remoteIEP.Address.ToString()));
                         tcpClient.Close();
+                        this.ActiveConnections.Remove(clientContext);
                         return;
                     }
                     clientContext.LastCommunicationsEvent = DateTime.Now;
@@ -275,6 +276,7 @@ namespace MessageManagerDataSource
                                         remoteIEP.Address.ToString()));
                                     tcpClient.Close();
                                     sb.Clear();
+                                    this.ActiveConnections.Remove(clientContext);
                                     return;
                                 }
                                 sb.Append((char)bytes[idx]);
@@ -312,6 +314,7 @@ namespace MessageManagerDataSource
                     ConfigLogger.Instance.LogFatal(LogCategory, ex);
                     tcpClient.Close();
                     sb.Clear();
+                    this.ActiveConnections.Remove(clientContext);
                     return;
                 }
             }
@@ -323,6 +326,7 @@ namespace MessageManagerDataSource
             {
                 ConfigLogger.Instance.LogFatal(LogCategory, ex);
             }
+            this.ActiveConnections.Remove(clientContext);
         }
 
         /// <summary>
