@@ -21,9 +21,15 @@ namespace MessageManagerDataSource.Common
             byte[] buf = new byte[size];
             IntPtr ptr = Marshal.AllocHGlobal(size);
 
-            Marshal.StructureToPtr(s, ptr, false);
-            Marshal.Copy(ptr, buf, 0, size);
-            Marshal.FreeHGlobal(ptr);
+            try
+            {
+                Marshal.StructureToPtr(s, ptr, false);
+                Marshal.Copy(ptr, buf, 0, size);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
 
             return buf;
         }
@@ -33,10 +39,17 @@ namespace MessageManagerDataSource.Common
             int size = Marshal.SizeOf(typeof(T));
             IntPtr buffer = Marshal.AllocHGlobal(size);
 
-            // Copy over the structure
-            Marshal.Copy(data, 0, buffer, size);
-            T o = (T)Marshal.PtrToStructure(buffer, typeof(T));
-            Marshal.FreeHGlobal(buffer);
+            T o;
+            try
+            {
+                // Copy over the structure
+                Marshal.Copy(data, 0, buffer, size);
+                o = (T)Marshal.PtrToStructure(buffer, typeof(T));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
 
             return o;
         }

@@ -26,8 +26,14 @@ namespace MessageManagerDataSource.Common
         {
             JsonSerializer serializer = new JsonSerializer();
             TextWriter writer = File.CreateText(targetFilename);
-            serializer.Serialize(writer, sourceObject);
-            writer.Close();
+            try
+            {
+                serializer.Serialize(writer, sourceObject);
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
         /// <summary>

@@ -14,19 +14,21 @@ namespace MessageManagerDataSource.Common.Client
     {
         public static void SendMessage(String queueName, String dispatchMessage, string contentData)
         {
-            MessageQueue queue = new MessageQueue(queueName);
-            // Queue and message both use the binary formatter, so readers must use
-            // BinaryMessageFormatter to get the string body back.
-            queue.Formatter = new BinaryMessageFormatter();
+            using (MessageQueue queue = new MessageQueue(queueName))
+            using (Message msgToSend = new Message())
+            {
+                // Queue and message both use the binary formatter, so readers must use
+                // BinaryMessageFormatter to get the string body back.
+                queue.Formatter = new BinaryMessageFormatter();
 
-            Message msgToSend = new Message();
-            msgToSend.UseDeadLetterQueue = true;
-            msgToSend.Label = dispatchMessage;
-            msgToSend.Body = contentData;
-            // Recoverable makes the queue store the message on disk so it survives a restart.
-            msgToSend.Recoverable = true;
-            msgToSend.Formatter = new BinaryMessageFormatter();
-            queue.Send(msgToSend);
+                msgToSend.UseDeadLetterQueue = true;
+                msgToSend.Label = dispatchMessage;
+                msgToSend.Body = contentData;
+                // Recoverable makes the queue store the message on disk so it survives a restart.
+                msgToSend.Recoverable = true;
+                msgToSend.Formatter = new BinaryMessageFormatter();
+                queue.Send(msgToSend);
+            }
         }
         public static void SendMessage(String messageName, object content)
         {

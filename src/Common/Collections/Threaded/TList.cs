@@ -148,8 +148,8 @@ namespace MessageManagerDataSource.Common.Collections.Threaded
 
 
         /// <summary>
-        /// Sets the disposal flag and suppresses finalization; a second call does nothing more
-        /// because Dispose(bool) returns early once the flag is set.
+        /// Releases the lock, sets the disposal flag and suppresses finalization; a second call
+        /// does nothing more because Dispose(bool) returns early once the flag is set.
         /// </summary>
         public void Dispose()
         {
@@ -164,6 +164,7 @@ namespace MessageManagerDataSource.Common.Collections.Threaded
 
             if (disposing)
             {
+                _LockList.Dispose();
             }
 
             Disposed = true;

@@ -48,32 +48,38 @@ namespace ELBELIA.Common.Client
         }
 
         /// <summary>
-        /// Opens a new connection for every message and closes it after the write.
+        /// Opens a new connection for every message and closes it after the write, or when the
+        /// write fails.
         /// </summary>
         public void Send(string server, int port, string message, bool terminationChar = true)
         {
             var client = new TcpClient(server, port);
-            NetworkStream stream = client.GetStream();
-
-            Byte[] outData;
-            Byte[] sendBytes = Encoding.ASCII.GetBytes(message);
-
-            if (terminationChar)
+            try
             {
-                outData = new Byte[message.Length + 1];
-                outData[message.Length] = TerminationChar;
+                NetworkStream stream = client.GetStream();
+
+                Byte[] outData;
+                Byte[] sendBytes = Encoding.ASCII.GetBytes(message);
+
+                if (terminationChar)
+                {
+                    outData = new Byte[message.Length + 1];
+                    outData[message.Length] = TerminationChar;
+                }
+                else
+                {
+                    outData = new Byte[message.Length];
+                }
+
+                Array.Copy(sendBytes, 0, outData, 0, sendBytes.Length);
+
+                stream.Write(outData, 0, outData.Length);
+                ConfigLogger.Instance.LogDebug(LogCategory, string.Format("Sent {0} bytes to server...", outData.Length));
             }
-            else
+            finally
             {
-                outData = new Byte[message.Length];
+                client.Close();
             }
-
-            Array.Copy(sendBytes, 0, outData, 0, sendBytes.Length);
-
-            stream.Write(outData, 0, outData.Length);
-            ConfigLogger.Instance.LogDebug(LogCategory, string.Format("Sent {0} bytes to server...", outData.Length));
-
-            client.Close();
         }
     }
 }
