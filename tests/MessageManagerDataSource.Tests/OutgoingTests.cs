@@ -176,6 +176,7 @@ namespace MessageManagerDataSource.Tests
             Assert.Equal("Initialize " + _fixture.Root + "\nExecute\n", File.ReadAllText(log));
             Assert.True(ScriptTaskService.TaskRoutines["Recorder"].CurrentThread.IsAlive);
             Assert.False(ScriptTaskService.TaskRoutines.ContainsKey("SlowStop"));
+            Assert.Contains(_fixture.Root + "MessageDefinitions", AppDomain.CurrentDomain.SetupInformation.PrivateBinPath);
         }
     }
 }

@@ -134,7 +134,7 @@ namespace MessageManagerDataSource.Tests
 
     /// <summary>
     /// The example host run as a process under Mono in a folder of its own under the test's bin
-    /// folder, with its own settings, the test plug-ins and their library, and the nodes it is given.
+    /// folder, with its own settings, the test plug-ins, and the nodes it is given.
     /// </summary>
     public class HostProcess : IDisposable
     {
@@ -155,8 +155,7 @@ namespace MessageManagerDataSource.Tests
             Directory.CreateDirectory(Folder + "MessageDefinitions");
             foreach (var file in new[] { "ExampleHost.exe", "MessageManagerDataSource.dll", "BitFactory.Logging.dll", "DM.Library.dll", "Newtonsoft.Json.dll" })
                 File.Copy(Path.Combine(bin, file), Folder + file, true);
-            foreach (var file in new[] { "TestPlugins.dll", "TestPluginDependency.dll" })
-                File.Copy(Path.Combine(bin, file), Folder + "MessageDefinitions/" + file, true);
+            File.Copy(Path.Combine(bin, "TestPlugins.dll"), Folder + "MessageDefinitions/TestPlugins.dll", true);
             File.WriteAllText(Folder + "MessageNodes.xml", nodes);
 
             var all = new Dictionary<string, string> {

@@ -6,7 +6,6 @@ using System.Threading;
 using BitFactory.Logging;
 using MessageManagerDataSource.Common.Domain;
 using MessageManagerDataSource.Common.Interfaces;
-using TestPluginDependency;
 
 namespace TestPlugins
 {
@@ -97,7 +96,7 @@ namespace TestPlugins
 
         public void Execute()
         {
-            TaskLog.Append(_log, "Execute\n");
+            File.AppendAllText(_log, "Execute\n");
             ServiceRunning.WaitOne();
             Thread.Sleep(StopDelay);
             File.AppendAllText(_log, "Ended\n");
