@@ -330,6 +330,7 @@ namespace MessageManagerDataSource
 
                         // Kill the existing connection - a node has a new ip address and is reconnecting...
                         cli.Client.Close();
+                        ActiveConnections.Remove(cli);
                         // The queue is left open on purpose; the new connection has just taken it
                         // over, and closing it would break the replacement.
                         return;
@@ -353,6 +354,7 @@ namespace MessageManagerDataSource
                         ManagerContext.CloseQueue(cli.ManagerContextKey);
 
                         ConfigLogger.Instance.LogInfo(LogCategory, string.Format("Disconnecting connection [{0}] : [{1}]", cli.ManagerContextKey, ip));
+                        ActiveConnections.Remove(cli);
                         return;
                     }
 
@@ -444,12 +446,14 @@ namespace MessageManagerDataSource
 
                     ConfigLogger.Instance.LogInfo(LogCategory, string.Format("Disconnecting connection [{0}:{1}] : [{2}]", cli.ManagerContextKey, cli.RemotePort, ip));
                     cli.Client.Close();
+                    ActiveConnections.Remove(cli);
                     return;
                 }
             }
 
             // The shutdown signal ends the loop; the connection is closed with it.
             cli.Client.Close();
+            ActiveConnections.Remove(cli);
         }
 
         /// <summary>
