@@ -359,8 +359,8 @@ namespace MessageManagerDataSource
         }
 
         /// <summary>
-        /// Sets the host, loads the plugins, then starts the worker thread. The queue and
-        /// dictionary are created before the thread starts, which Proc relies on.
+        /// Sets the host, loads the plugins, then starts the worker thread. The queue, dictionary
+        /// and stop handle are created before the thread starts, which Proc and Stop rely on.
         /// </summary>
         internal static void Start(IScriptingManagerHost host)
         {
