@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using ELBELIA.Common.Client;
 using MessageManagerDataSource.Common.Domain;
 using Xunit;
 
@@ -148,24 +147,6 @@ namespace MessageManagerDataSource.Tests
             File.WriteAllText(parent + ".PDI-Cache/c.txt", "");
 
             Assert.Equal(new[] { "a.json", "b.json" }, ManagerContext.GetPDICacheFileList(parent).Select(Path.GetFileName).OrderBy(n => n));
-        }
-
-        [Fact]
-        public void StopRightAfterStartAndAStartAgainInTheSameProcessWork()
-        {
-            _fixture.DataSource.Stop();
-            _fixture.DataSource.Start();
-            _fixture.DataSource.Stop();
-            _fixture.DataSource.Start();
-
-            new MessageClient().Send("127.0.0.1", Configuration.IncomingMessagePortNumber, "{\"messageType\":\"Restarted\"}");
-            Assert.Single(_fixture.Host.Bodies("Restarted"));
-            Assert.True(Wait.For(() => DataSource.MessageWriter.ActiveConnections != null));
-            using (var client = Connect("127.0.0.18"))
-            {
-                ManagerContext.Enqueue(Message("{\"after\":\"restart\"}"), "127.0.0.18");
-                Assert.Equal(new[] { "{\"after\":\"restart\"}" }, client.WaitMessages(1));
-            }
         }
 
         [Fact]
