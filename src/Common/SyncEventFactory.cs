@@ -10,7 +10,8 @@ namespace MessageManagerDataSource.Common
     {
         /// <summary>
         /// An existing event keeps its own state and reset mode; initialState and mode take effect
-        /// only when this call creates the event.
+        /// only when this call creates the event. If another process creates it between the failed
+        /// open and the constructor, the constructor opens that event instead.
         /// </summary>
         public static EventWaitHandle OpenOrCreate(string name, bool initialState, EventResetMode mode)
         {
@@ -28,7 +29,8 @@ namespace MessageManagerDataSource.Common
         }
 
         /// <summary>
-        /// Returns null instead of throwing when no event has that name.
+        /// Returns null instead of throwing when no event has that name; other open failures still
+        /// throw.
         /// </summary>
         public static EventWaitHandle OpenExisting(string name)
         {

@@ -103,18 +103,17 @@ namespace MessageManagerDataSource.Tests
         {
             string name = "mm-test-" + Guid.NewGuid().ToString("N");
             Assert.Null(SyncEventFactory.OpenExisting(name));
-            Assert.Null(SyncEventFactory2.OpenExisting(name));
 
             Task<EventWaitHandle> waiting = Task.Run(() => SyncEventFactory.OpenOrWait(name));
             Thread.Sleep(200);
             Assert.False(waiting.IsCompleted);
-            EventWaitHandle created = SyncEventFactory2.OpenOrCreate(name, false, EventResetMode.ManualReset);
+            EventWaitHandle created = SyncEventFactory.OpenOrCreate(name, false, EventResetMode.ManualReset);
             Assert.True(waiting.Wait(5000));
 
             created.Set();
             Assert.True(waiting.Result.WaitOne(0));
             Assert.True(SyncEventFactory.OpenOrCreate(name, false, EventResetMode.ManualReset).WaitOne(0));
-            Assert.NotNull(SyncEventFactory2.OpenOrWait(name));
+            Assert.NotNull(SyncEventFactory.OpenOrWait(name));
         }
 
         [Fact]
