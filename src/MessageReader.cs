@@ -99,11 +99,11 @@ namespace MessageManagerDataSource
                 }
 
                 ConfigLogger.Instance.LogInfo(LogCategory, "New client connection received.");
-                TcpClient client2 = tcpListener.AcceptTcpClient();
+                TcpClient tcpClient = tcpListener.AcceptTcpClient();
                 // One dedicated thread per connection; it ends when the client closes, errors,
                 // overflows the buffer or the stop signal is set.
                 Thread thread = new Thread(HandleClientComm);
-                thread.Start(client2);
+                thread.Start(tcpClient);
             }
             // The port is released, so a later Start can listen on it again.
             this.tcpListener.Stop();

@@ -130,10 +130,10 @@ namespace MessageManagerDataSource
 
             // Queues saved by an earlier run are recreated before any client is accepted, so a
             // reconnecting node finds its pending messages already waiting.
-            foreach (Node name in StoreForwardNodes)
+            foreach (Node node in StoreForwardNodes)
             {
-                ConfigLogger.Instance.LogInfo(LogCategory, string.Format("Creating a store-forward queue for {0}", name.Name));
-                ManagerContext.CreateQueue(name, false, DataSource.GetRootMessageFolder());
+                ConfigLogger.Instance.LogInfo(LogCategory, string.Format("Creating a store-forward queue for {0}", node.Name));
+                ManagerContext.CreateQueue(node, false, DataSource.GetRootMessageFolder());
             }
 
             // The store-forward queues must exist before this call; otherwise an early client
@@ -143,7 +143,7 @@ namespace MessageManagerDataSource
             int skipCounter = 0;
             // The loop waits 10 ms per pass, so 100 passes make one second. For example, a 5
             // second keep-alive gives 500 passes between pings.
-            int config = 100 * Configuration.SendKeepAliveInSeconds;      // The internal ticks is set to 10ms
+            int keepAliveTriggerEntries = 100 * Configuration.SendKeepAliveInSeconds;      // The internal ticks is set to 10ms
 
             // Loop until someone sets the the thread reset handle.
             while (ServerListening.WaitOne(Ticks) != true)
@@ -152,7 +152,7 @@ namespace MessageManagerDataSource
                 // clients are not pinged and are allowed 120 seconds.
                 if (Configuration.JsonMessageReceiver)
                 {
-                    if (skipCounter < config)
+                    if (skipCounter < keepAliveTriggerEntries)
                         skipCounter++;
                     else
                     {
@@ -360,16 +360,15 @@ namespace MessageManagerDataSource
 
                     // The write poll is taken before the read, and it gates sending below; a
                     // socket that cannot accept writes skips sending on this pass.
-                    bool fail = cli.Client.Client.Poll(0, SelectMode.SelectWrite);
+                    bool canWrite = cli.Client.Client.Poll(0, SelectMode.SelectWrite);
 
                     // Check for incoming bytes.
                     if (cli.NetStream.DataAvailable)
                     {
                         Byte[] transBuffer = new Byte[64000];
-                        int read = 0;
                         // Any bytes received count as activity and refresh the idle timer; their
                         // content is only counted, never parsed.
-                        read = cli.NetStream.Read(transBuffer, 0, 64000);
+                        int read = cli.NetStream.Read(transBuffer, 0, 64000);
                         cli.LastCommunicationsEvent = DateTime.Now;
 
                         // Zero bytes after DataAvailable means the peer closed its end; the loop
@@ -391,7 +390,7 @@ namespace MessageManagerDataSource
                     }
 
                     // Send out any messages to be delivered.
-                    if (fail)
+                    if (canWrite)
                     {
                         // The queue is emptied in one burst, and each message is only dequeued
                         // after a successful send, so a failure leaves it at the head.
