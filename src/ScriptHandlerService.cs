@@ -87,7 +87,7 @@ namespace MessageManagerDataSource
             UnknownMessage = 0;
             ErrorMessage = 0;
 
-            int timeInMilliseconds = 0;
+            int passesSinceRetry = 0;
             int runEvery = 100;
 
             #region Initialize variables
@@ -143,14 +143,14 @@ namespace MessageManagerDataSource
                         ConfigLogger.Instance.LogCritical(LogCategory, ex);
                     }
                 }
-                // The counter counts loop passes, not milliseconds: 100 * 60 = 6000 passes of at
-                // least 10 ms each, roughly once a minute when idle.
-                if (timeInMilliseconds >= (runEvery * RetryEverySeconds))
+                // The counter counts loop passes: 100 * 60 = 6000 passes of at least 10 ms each,
+                // roughly once a minute when idle.
+                if (passesSinceRetry >= (runEvery * RetryEverySeconds))
                 {
                     ProcessRetryMessages();
-                    timeInMilliseconds = 0;
+                    passesSinceRetry = 0;
                 }
-                else timeInMilliseconds++;
+                else passesSinceRetry++;
             }
         }
 
@@ -337,13 +337,12 @@ namespace MessageManagerDataSource
                     {
                         if (pair.Value.MessageLength == ctx.MessageRaw.Length)
                         {
-                            result = pair.Value.Name;
-                            return result;
+                            return pair.Value.Name;
                         }
                     }
                     // A MessageLength of -1 marks a catch-all script; SingleOrDefault throws if
                     // more than one script declares it.
-                    IMessageScript script = ScriptRoutines.Values.SingleOrDefault((IMessageScript s) => s.MessageLength == -1);
+                    IMessageScript script = ScriptRoutines.Values.SingleOrDefault(s => s.MessageLength == -1);
                     if (script != null)
                     {
                         result = script.Name;
@@ -418,7 +417,7 @@ namespace MessageManagerDataSource
                     {
                         // A later script with the same Name replaces an earlier one.
                         ScriptRoutines[script.Name] = script;
-                        if (Convert.ToBoolean(Configuration.JsonMessageReceiver))
+                        if (Configuration.JsonMessageReceiver)
                             ConfigLogger.Instance.LogInfo(LogCategory, string.Format("Found ScriptHandler: {0} in assembly: {1}", script.Name, assembly.FullName));
                         else
                             ConfigLogger.Instance.LogInfo(LogCategory, string.Format("Found ScriptHandler: {0} in assembly: {1}  messageLength: {2}", script.Name, assembly.FullName, ScriptRoutines[script.Name].MessageLength));
