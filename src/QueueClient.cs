@@ -1,4 +1,5 @@
 using DM.Library.Domain.Interfaces;
+using MessageManagerDataSource.Common.Domain;
 using Newtonsoft.Json;
 
 using System.Diagnostics;
@@ -28,44 +29,44 @@ namespace MessageManagerDataSource
         /// </summary>
         public void Enqueue(string queuename, string data, string messageLabel, string userDefinedValue)
         {
-            var m = new MessageManagerDataSource.Common.Domain.OutgoingMessage();
+            var m = new OutgoingMessage();
 
             m.JSonMessage = data;
             m.Label = messageLabel;
 
-            MessageManagerDataSource.Common.Domain.ManagerContext.Enqueue(m);
+            ManagerContext.Enqueue(m);
         }
 
 		public void Enqueue(string queuename, string data, string messageLabel)
 		{
-			var m = new MessageManagerDataSource.Common.Domain.OutgoingMessage();
+			var m = new OutgoingMessage();
 
 			m.JSonMessage = data;
 			m.Label = messageLabel;
 			
-			MessageManagerDataSource.Common.Domain.ManagerContext.Enqueue(m);
+			ManagerContext.Enqueue(m);
 		}
 
 		public void Enqueue<T>(string queuename, T data, string messageLabel)
 		{
-            MessageManagerDataSource.Common.Domain.OutgoingMessage m = new MessageManagerDataSource.Common.Domain.OutgoingMessage();
+            OutgoingMessage m = new OutgoingMessage();
 
 			// The object is serialized with default Json.NET settings, so a null data value
 			// becomes the text "null".
 			m.JSonMessage = JsonConvert.SerializeObject(data);
 			m.Label = messageLabel;
 
-			MessageManagerDataSource.Common.Domain.ManagerContext.Enqueue(m);  // Puts the message to queue
+			ManagerContext.Enqueue(m);  // Puts the message to queue
 		}
 
         public void Enqueue<T>(string queuename, T data, string messageLabel, string userDefinedValue)
         {
-            MessageManagerDataSource.Common.Domain.OutgoingMessage m = new MessageManagerDataSource.Common.Domain.OutgoingMessage();
+            OutgoingMessage m = new OutgoingMessage();
 
 			m.JSonMessage = JsonConvert.SerializeObject(data);
             m.Label = messageLabel;
 
-			MessageManagerDataSource.Common.Domain.ManagerContext.Enqueue(m);
+			ManagerContext.Enqueue(m);
         }
 
         public void Initialize(IScriptingManagerHost host)
