@@ -96,7 +96,7 @@ namespace MessageManagerDataSource
         /// </summary>
         private static void EnumerateRoutines()
         {
-            string rootpath = System.IO.Path.Combine(DataSource.GetRootMessageFolder(), @"MessageDefinitions\");
+            string rootpath = Path.Combine(DataSource.GetRootMessageFolder(), @"MessageDefinitions\");
             try
             {
                 Directory.CreateDirectory(rootpath);

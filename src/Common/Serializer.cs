@@ -42,8 +42,7 @@ namespace MessageManagerDataSource.Common
         /// </summary>
         public static object ToObjectFromJson(string source, object sourceObject)
         {
-            Type Type = sourceObject.GetType();
-            return ((T)JsonConvert.DeserializeObject(source, Type));
+            return (T)JsonConvert.DeserializeObject(source, sourceObject.GetType());
 
         }
 
@@ -57,14 +56,8 @@ namespace MessageManagerDataSource.Common
         /// </summary>
         public static T DeSerializeAsJson(string sourceFilename)
         {
-            T objectToSerialize;
-            System.Type Type = typeof (T);
-            JsonSerializer serializer = new JsonSerializer();
-
             string source = File.ReadAllText(sourceFilename);
-            objectToSerialize = (T) JsonConvert.DeserializeObject(source, Type);
-
-            return objectToSerialize;
+            return (T)JsonConvert.DeserializeObject(source, typeof(T));
         }
 
         /// <summary>
@@ -77,8 +70,8 @@ namespace MessageManagerDataSource.Common
             try
             {
                 stream = File.Open(filename, FileMode.Create);
-                XmlSerializer bFormatter = new XmlSerializer(objectToSerialize.GetType());
-                bFormatter.Serialize(stream, objectToSerialize);
+                XmlSerializer xmlSerializer = new XmlSerializer(objectToSerialize.GetType());
+                xmlSerializer.Serialize(stream, objectToSerialize);
             }
             finally
             {
@@ -93,13 +86,12 @@ namespace MessageManagerDataSource.Common
         public static T DeSerializeObjectAsXml(string filename)
         {
             T objectToSerialize;
-            System.Type Type = typeof(T);
             Stream stream = null;
             try
             {
                 stream = File.Open(filename, FileMode.Open);
-                XmlSerializer bFormatter = new XmlSerializer(Type);
-                objectToSerialize = (T)bFormatter.Deserialize(stream);
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+                objectToSerialize = (T)xmlSerializer.Deserialize(stream);
              }
             finally
             {

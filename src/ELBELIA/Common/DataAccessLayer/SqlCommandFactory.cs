@@ -157,7 +157,6 @@ namespace ELBELIA.Common.DataAccessLayer
         /// </summary>
         private static DataSet ExecuteDisconnectedReader(DbCommand cmd)
         {
-            DataSet data = new DataSet();
             DbDataReader results = cmd.ExecuteReader();
             DataTable dataTable = new DataTable();
             // The reader is closed even when loading throws, so the connection can run the next
